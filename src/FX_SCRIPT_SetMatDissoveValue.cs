@@ -72,7 +72,7 @@ public class FX_SCRIPT_SetMatDissoveValue : MonoBehaviour
         }
     }
 
-    void OnDisalbe()
+    void OnDisable()
     {
         mRenderers = null;
         mMaterials = null;
