@@ -37,9 +37,9 @@ public class FX_SCRIPT_SetMatAngleValues : MonoBehaviour
     void OnEnable()
     {
         Angle = 70;
-        // OnEnable runs before Start, and Start then overwrites this step using RechargeDeltaTime;
-        // the constant 30 matches RechargeDeltaTime 10.
-        deltaAngle = 150 * Time.fixedDeltaTime / (30);
+        // OnEnable runs before Start, and on every later enable; both compute the step from
+        // RechargeDeltaTime, so the speed stays the same.
+        deltaAngle = 150 * Time.fixedDeltaTime / (RechargeDeltaTime*3);
 
     }
 
