@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -40,4 +41,50 @@ public class FX_SCRIPT_SetVertexStreams : MonoBehaviour
 
     public bool deleteOnEnable;
 
+    void OnEnable()
+    {
+        ps = gameObject.GetComponent<ParticleSystem>();
+        psr = gameObject.GetComponent<ParticleSystemRenderer>();
+
+        // Every shader reads Custom1; with several toggles on, the wider stream wins.
+        bool custom1XYZW = AdditiveFlow || AlphaNormalFlow || AlphaNormalLoopFlow || Distortion || Geo || ExplodeBallAlpha;
+        bool custom1XYZ = AdditiveFrameBlend || AlphaFrameBlend;
+
+        if (custom1XYZW || custom1XYZ)
+        {
+            // In the order the shaders read them.
+            List<ParticleSystemVertexStream> streams = new List<ParticleSystemVertexStream>();
+            streams.Add(ParticleSystemVertexStream.Position);
+            // Normal and lighting inputs
+            if (AlphaFrameBlend || AlphaNormalFlow || AlphaNormalLoopFlow || Geo)
+            {
+                streams.Add(ParticleSystemVertexStream.Normal);
+                streams.Add(ParticleSystemVertexStream.Tangent);
+            }
+            streams.Add(ParticleSystemVertexStream.Color);
+            streams.Add(ParticleSystemVertexStream.UV);
+            // Shaders with two UV sets
+            if (AdditiveFrameBlend || AdditiveFlow || AlphaFrameBlend || AlphaNormalFlow || AlphaNormalLoopFlow)
+            {
+                streams.Add(ParticleSystemVertexStream.UV2);
+                streams.Add(ParticleSystemVertexStream.AnimBlend);
+            }
+            streams.Add(custom1XYZW ? ParticleSystemVertexStream.Custom1XYZW : ParticleSystemVertexStream.Custom1XYZ);
+            if (AlphaFrameBlend || AlphaNormalFlow || AlphaNormalLoopFlow || Geo || ExplodeBallAlpha)
+            {
+                streams.Add(ParticleSystemVertexStream.Custom2XYZW);
+            }
+            else if (Distortion)
+            {
+                streams.Add(ParticleSystemVertexStream.Custom2X);
+            }
+            psr.SetActiveVertexStreams(streams);
+        }
+
+        if (deleteOnEnable)
+        {
+            // The streams stay on the renderer.
+            Destroy(this);
+        }
+    }
 }
