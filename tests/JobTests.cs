@@ -47,16 +47,21 @@ public class JobTests : SceneTest
         randomizer.PickWeights = new[] { 1, 0, 1 };
         randomizer.MaxRands = 100;
 
-        List<int> picks = new List<int>();
+        // The zero weight is never picked, so the picks alternate between 0 and 2.
+        Assert.All(Picks(randomizer, animator, () => animator.GetInteger(Animator.StringToHash("Idle"))), p => Assert.Contains(p, new[] { 0f, 2f }));
+    }
+
+    // Forty state entries; no pick repeats the one before it.
+    private static List<float> Picks(StateMachineBehaviour randomizer, Animator animator, Func<float> read)
+    {
+        List<float> picks = new List<float>();
         for (int i = 0; i < 40; i++)
         {
             randomizer.OnStateEnter(animator, new AnimatorStateInfo(), 0);
-            picks.Add(animator.GetInteger(Animator.StringToHash("Idle")));
+            picks.Add(read());
         }
-
-        // The zero weight is never picked, so the picks alternate between 0 and 2.
-        Assert.All(picks, p => Assert.Contains(p, new[] { 0, 2 }));
         Assert.All(picks.Skip(1).Zip(picks), pair => Assert.NotEqual(pair.First, pair.Second));
+        return picks;
     }
 
     [Fact]
@@ -69,15 +74,7 @@ public class JobTests : SceneTest
         randomizer.PickWeights = new[] { 0, 3, 3 };
         randomizer.MaxRands = 100;
 
-        List<float> picks = new List<float>();
-        for (int i = 0; i < 40; i++)
-        {
-            randomizer.OnStateEnter(animator, new AnimatorStateInfo(), 0);
-            picks.Add(animator.GetFloat(Animator.StringToHash("Blend")));
-        }
-
-        Assert.All(picks, p => Assert.Contains(p, new[] { 1f, 2f }));
-        Assert.All(picks.Skip(1).Zip(picks), pair => Assert.NotEqual(pair.First, pair.Second));
+        Assert.All(Picks(randomizer, animator, () => animator.GetFloat(Animator.StringToHash("Blend"))), p => Assert.Contains(p, new[] { 1f, 2f }));
     }
 
     [Fact]
