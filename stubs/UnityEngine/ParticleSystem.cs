@@ -63,7 +63,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Adds up to count particles, at the system's position in world space and at the origin of
-        /// the simulation space otherwise, moving along its forward axis.
+        /// the simulation space otherwise, moving along that space's +Z at startSpeed.
         /// </summary>
         public void Emit(int count)
         {
