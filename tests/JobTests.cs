@@ -130,7 +130,10 @@ public class JobTests : SceneTest
         }
         Assert.True(target.position.magnitude > 0f);
 
-        RunFrames(60);
+        // At 0.9 s of 1 s the linear falloff leaves a tenth of the magnitude.
+        RunFrames(48);
+        Assert.InRange(ShakeOffset(shake), 0f, 0.2f * (float)Math.Sqrt(3));
+        RunFrames(12);
         Assert.Equal(0f, ShakeOffset(shake));
     }
 
