@@ -21,6 +21,7 @@ public class CinemachineCameraShake : CinemachineExtension
 
 
     List<ShakeImpulse> m_Shakers = new List<ShakeImpulse>();
+    Vector3 m_TargetOffset = Vector3.zero;
 
     /// <summary>
     /// Virtual function for CM extensions called by CM, adjusts positions each before each VC is called.
@@ -37,7 +38,7 @@ public class CinemachineCameraShake : CinemachineExtension
         if (stage == CinemachineCore.Stage.Body && m_Shakers.Count > 0)
         {
             // Null when this object has no CinemachineFreeLook; the target shake below then does
-            // nothing.
+            // nothing, as it does for a FreeLook without a LookAt target.
             CinemachineFreeLook vcfl = this.gameObject.GetComponent<CinemachineFreeLook>();
 
             // Apply the correction in the Body stage; it will affect the camera before the CM physics kicks in
@@ -78,10 +79,13 @@ public class CinemachineCameraShake : CinemachineExtension
             }
 
             // Check if we should apply to the target
-            if (vcfl != null && posCorrection.magnitude > 0.0001f && MoveTarget)
+            if (vcfl != null && vcfl.LookAt != null && MoveTarget)
             {
-                // assume position correction aline with look at for free look target
-                vcfl.LookAt.transform.position += posCorrection * TargetScale;
+                // assume position correction aline with look at for free look target; the last
+                // frame's offset is taken back first, so the target ends where it was
+                Vector3 targetOffset = posCorrection * TargetScale;
+                vcfl.LookAt.transform.position += targetOffset - m_TargetOffset;
+                m_TargetOffset = targetOffset;
             }
         }
     }
@@ -197,9 +201,9 @@ public class CinemachineCameraShake : CinemachineExtension
             Vector3 offset = new Vector3(m_Magnitude, m_Magnitude, m_Magnitude);
             float time = Time.time;
             Vector3 emitterLoc = m_EmitterObject.transform.position;
-            // Requires a FreeLook camera with a LookAt target; the distance is measured from that
-            // target, not from the camera.
-            Vector3 cameraLoc = m_CameraTarget.m_LookAt.position;
+            // The distance is measured from the FreeLook's LookAt target, not from the camera;
+            // without one it is 0, so only time reduces the shake.
+            Vector3 cameraLoc = (m_CameraTarget != null && m_CameraTarget.m_LookAt != null) ? m_CameraTarget.m_LookAt.position : emitterLoc;
             float distance = (emitterLoc - cameraLoc).magnitude;
                 
             // doesn't affect this frame

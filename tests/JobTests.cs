@@ -135,6 +135,14 @@ public class JobTests : SceneTest
         Assert.InRange(ShakeOffset(shake), 0f, 0.2f * (float)Math.Sqrt(3));
         RunFrames(12);
         Assert.Equal(0f, ShakeOffset(shake));
+
+        // A virtual camera with no FreeLook has no LookAt target, and still shakes.
+        GameObject plain = new GameObject("Virtual Camera");
+        plain.AddComponent<CinemachineVirtualCameraBase>().m_Priority = 20;
+        CinemachineCameraShake plainShake = plain.AddComponent<CinemachineCameraShake>();
+        plainShake.ShakeCamera(1f, 2f, 10f, 1f, 0f, 100f, plain);
+        RunFrames(1);
+        Assert.True(ShakeOffset(plainShake) > 0f);
     }
 
     [Fact]
