@@ -10,15 +10,15 @@ public class FX_SCRIPT_SpawnFX : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        // spawnTransform refers to the same Transform as fxPrefab, so the rotation copied below is
-        // written onto the prefab.
+        // spawnTransform is the Transform whose rotation a clone takes: the prefab's, or this
+        // object's when useLocalRotation.
         spawnTransform = fxPrefab;
 	}
 	
 	// Update is called once per frame
 	void Update ()
     {
-        if (useLocalRotation) { spawnTransform.rotation = transform.rotation; }
+        spawnTransform = useLocalRotation ? transform : fxPrefab;
 
         // spawnKey uses Unity's Input key names, for example "j".
         if (Input.GetKeyDown(spawnKey))

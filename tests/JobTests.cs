@@ -268,6 +268,7 @@ public class JobTests : SceneTest
         Assert.Single(clones);
         Assert.Equal(spawner.transform.position.ToString(), clones[0].position.ToString());
         Assert.Equal(spawner.transform.forward.ToString(), clones[0].forward.ToString());
+        Assert.Equal(new Vector3(0f, 0f, 1f).ToString(), burst.transform.forward.ToString());
     }
 
     [Fact]
