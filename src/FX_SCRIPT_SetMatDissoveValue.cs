@@ -77,5 +77,7 @@ public class FX_SCRIPT_SetMatDissoveValue : MonoBehaviour
         mRenderers = null;
         mMaterials = null;
         mDissoveMaterials = null;
+        mTotalTime = 0;
+        mCanDissove = false;
     }
 }
