@@ -61,7 +61,7 @@ public class ParticleTriggerOnSpawn : MonoBehaviour
     void Update()
     {
         // get the simulation space for the system
-        ParticleSystemSimulationSpace ps = partSystem.main.simulationSpace;
+        ParticleSystemSimulationSpace simulationSpace = partSystem.main.simulationSpace;
 
         // reinit maximum particles in case it's messed up
         if (partSystem.particleCount > maxParticles)
@@ -118,7 +118,7 @@ public class ParticleTriggerOnSpawn : MonoBehaviour
             Vector3 pPos = currentParticle.position;
             
             // needs an offset
-            switch(ps)
+            switch(simulationSpace)
             {
                 case ParticleSystemSimulationSpace.Local:
                     // Only the system's position is added; its rotation and scale are not applied.
