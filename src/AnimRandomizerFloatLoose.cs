@@ -124,6 +124,6 @@ public class AnimRandomizerFloatLoose : StateMachineBehaviour
         // Reset mLastPicked
         mLastPicked = pick;
         // The pick is an index into PickWeights, starting at 0.
-        animator.SetFloat(mParamHash, (float) pick);
+        animator.SetFloat(mParamHash, pick);
     }
 }

@@ -23,7 +23,7 @@ public class FX_SCRIPT_SpawnFX : MonoBehaviour
         // spawnKey uses Unity's Input key names, for example "j".
         if (Input.GetKeyDown(spawnKey))
         {
-            Instantiate(fxPrefab, transform.position, spawnTransform.transform.rotation);
+            Instantiate(fxPrefab, transform.position, spawnTransform.rotation);
         }
 	}
 }

@@ -109,7 +109,7 @@ public class ParticleTriggerOnSpawn : MonoBehaviour
         for (int i = 0; i < partCustData.Count; i++)
         {
             // check to see if we have an id
-            int uniqueIndexVal = (int)partCustData[i][(int)targetGUIDCustomGroupIndex];
+            int uniqueIndexVal = (int)partCustData[i][targetGUIDCustomGroupIndex];
 
             // get the current particle
             ParticleSystem.Particle currentParticle = activeParticles[i];
@@ -143,7 +143,7 @@ public class ParticleTriggerOnSpawn : MonoBehaviour
                 Vector4 newCustData = new Vector4(0f, 0f, 0f, 0f);
                 // Writes only the ID field; the other three fields of this custom data stream are
                 // set to 0.
-                newCustData[targetGUIDCustomGroupIndex] = (float)uniqueIndexVal;
+                newCustData[targetGUIDCustomGroupIndex] = uniqueIndexVal;
                 partCustData[i] = newCustData;
             }
 
@@ -156,7 +156,7 @@ public class ParticleTriggerOnSpawn : MonoBehaviour
                 rot.eulerAngles = currentParticle.rotation3D;
 
                 // instantiate a new object localized to this particle system at this position/rotation
-                GameObject newEmitterTarget = Instantiate(prefabWithAudioEvent, pPos, rot, gameObject.transform) as GameObject;
+                GameObject newEmitterTarget = Instantiate(prefabWithAudioEvent, pPos, rot, gameObject.transform);
                 newEmitterTarget.SetActive(true);
 
                 // update object to set, plus add to lists
