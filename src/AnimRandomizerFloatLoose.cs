@@ -81,7 +81,7 @@ public class AnimRandomizerFloatLoose : StateMachineBehaviour
         if (PickWeights.Length < 2)
         {
             // Nobody has checked in a picker, so don't waste your time.
-            animator.SetFloat(mParamHash, 0f);
+            animator.SetFloat(mParamHash, kDefaultRand);
             return;
         }
 

@@ -152,7 +152,7 @@ public class ParticleTriggerOnSpawn : MonoBehaviour
             if(index == -1)
             {
                 // figure out rotations
-                Quaternion rot = new Quaternion(0f, 0f, 0f, 1.0f);
+                Quaternion rot = Quaternion.identity;
                 rot.eulerAngles = currentParticle.rotation3D;
 
                 // instantiate a new object localized to this particle system at this position/rotation
@@ -165,7 +165,7 @@ public class ParticleTriggerOnSpawn : MonoBehaviour
             }else
             {
                 // figure out angles
-                Quaternion rot = new Quaternion(0f, 0f, 0f, 1.0f);
+                Quaternion rot = Quaternion.identity;
                 rot.eulerAngles = currentParticle.rotation3D;
 
                 particleFollowers[index].transform.position = pPos;
